@@ -1,0 +1,54 @@
+/*
+ * Adds client version rows to the Versions table and checks for existing entries through
+ * VersionDataProvider. The cached version data is reloaded after each change so that later lookups
+ * see it.
+ */
+using TorvoZa.LoginService.Data.Version;
+using System;
+using System.Data.SqlClient;
+
+namespace TorvoZa.LoginService.Game.Version
+{
+    public class VersionManager
+    {
+        public static bool AddVersion(string Hash,DateTime Date)
+        {
+            VersionData vData; VersionData vData2;
+            // Returns false without writing when the upper-cased hash or the date is already
+            // known.
+            if (VersionDataProvider.GetVersionByHash(Hash.ToUpper(),out vData) || VersionDataProvider.GetVersionByDate(Date, out vData2))
+                return false;
+            const string query = "INSERT INTO Versions (ClientDate, ClientHash) VALUES (@Date,@Hash)";
+            DB.RunSQL(DatabaseType.Login, query, new SqlParameter("@Date", Date), new SqlParameter("@Hash", Hash ?? "000000000000000000000000000000000"));
+            // Reloads so the new row shows up in later hash and date lookups.
+            VersionDataProvider.RefreshVersionData();
+            return true;
+        }
+
+        public static bool RemoveVersion(DateTime Date)
+        {
+            VersionData vData; 
+            // Reports true and reloads the version data only when an entry with this date exists;
+            // otherwise it changes nothing and returns false.
+            if (VersionDataProvider.GetVersionByDate(Date, out vData))
+            {
+                VersionDataProvider.RefreshVersionData();
+                return true;
+            }
+            return false;
+        }
+
+        public static bool RemoveVersion(string hash)
+        {
+            VersionData vData;
+            // Same as the date overload, but the match is on the hash exactly as passed, without
+            // upper-casing it.
+            if (VersionDataProvider.GetVersionByHash(hash, out vData))
+            {
+                VersionDataProvider.RefreshVersionData();
+                return true;
+            }
+            return false; 
+        }
+    }
+}

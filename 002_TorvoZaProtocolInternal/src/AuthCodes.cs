@@ -1,0 +1,15 @@
+public enum AuthCodes
+{
+    None = 1,
+    UNKOWN_ERROR = 66,
+    DATABASE_ERROR = 67,
+    INVALID_CREDENTIALS = 68,
+    INVALID_ID_OR_PW = 69,
+    DATABASE_ERROR2 = 70,
+    BLOCKED = 71,
+    SERVER_MAINTENANCE = 72,
+    TIMEOUT = 73,
+    LOGIN_FAILED = 74,
+    AGREEMENT_MISSING = 75,
+    WRONG_REGION = 81
+}

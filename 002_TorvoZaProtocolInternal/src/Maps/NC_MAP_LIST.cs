@@ -1,0 +1,46 @@
+using TorvoZa.Networking.Data.Packet;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TorvoZa.Protocol.Internal.Maps
+{
+    public class NC_MAP_LIST : NC_STRUCTURE
+    {
+        //Dirty / not safe. Whatever, should be only internal.
+        public List<NC_MAP> PacketMaps;
+        public int Count { get => PacketMaps.Count; }
+        public NC_MAP_LIST()
+        {
+            PacketMaps = new List<NC_MAP>();
+        }
+        public NC_MAP_LIST(List<NC_MAP> List)
+        {
+            PacketMaps = List;
+        }
+        public bool Read(PacketReader Reader)
+        {
+            if (!Reader.Read<Int32>(out Int32 count))
+            {
+                return false;
+            }
+            for (int i = 0; i < count; i++)
+            {
+                if (NC_MAP.Read(Reader, out NC_MAP Map))
+                    PacketMaps.Add(Map);
+                else return false;             
+            }
+
+            return true;
+        }
+        public void Write(PacketWriter Writer)
+        {
+            Writer.Write<Int32>(PacketMaps.Count);
+
+            foreach (NC_MAP Map in PacketMaps)
+            {
+                Map.Write(Writer);
+            }
+        }
+    }
+}
