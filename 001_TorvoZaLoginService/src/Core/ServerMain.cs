@@ -34,6 +34,7 @@ namespace TorvoZa.LoginService.Core
             {
                 EngineLog.Write(EngineLogLevel.Information, "Server Close has been Cancel!");
                 ThreadPool.RemoveObject(CloseCounter);
+                CloseCounter = null;
             }
         }
 

@@ -13,7 +13,8 @@ namespace TorvoZa.Protocol.Internal.Accounts
         }
         public void Write(PacketWriter Writer)
         {
-
+            Writer.Write<byte>(WorldId);
+            Writer.Write<int>(SyncCount);
         }
     }
 }

@@ -4,9 +4,7 @@
  * is matched case-insensitively. An unknown name prints nothing but still returns true, while a
  * missing or extra argument logs usage and returns false.
  */
-using TorvoZa.LoginService.Game.Network.Accounts;
 
-using TorvoZa.LoginService.Game.Network.Character;
 
 using TorvoZa.Networking.HandlerStores;
 

@@ -1,7 +1,6 @@
 using TorvoZa.Game.Server.World;
 using TorvoZa.LoginService.Config;
 using TorvoZa.LoginService.Core;
-using TorvoZa.LoginService.Core.Launcher;
 using TorvoZa.LoginService.Data.World;
 using TorvoZa.Networking;
 using TorvoZa.Networking.Data.Packet;
@@ -21,6 +20,13 @@ namespace TorvoZa.LoginService.InternalNetwork.Listening
     public sealed class WorldService : InternalServer<WorldSession>
     {
         public static WorldService Instance { get; set; }
+
+        public WorldService() : base(ClientRegion.NONE, LoginConfiguration.Instance.InternServerInfo.ListeningPort,
+            LoginConfiguration.Instance.InternServerInfo.MaxConnection, LoginConfiguration.Instance.InternServerInfo.AuthTimeout,
+            LoginConfiguration.Instance.InternServerInfo.SyncTimeout)
+        {
+            OnSessionDisconnected += WorldService_OnSessionDisconnected;
+        }
 
         protected override async Task DoWork(Socket client)
         {

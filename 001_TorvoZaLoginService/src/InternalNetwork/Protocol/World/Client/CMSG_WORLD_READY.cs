@@ -1,6 +1,5 @@
 using TorvoZa.LoginService.InternalNetwork.Protocol.World.Server;
 using TorvoZa.Protocol.Internal.World;
-using TorvoZa.Protocol.Internal.World.Account;
 using TorvoZa.Protocol.Realm;
 using System;
 
@@ -65,7 +64,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Protocol.World.Client
 
         public override bool Read()
         {
-            return base.Read();
+            return base.Read() && SyncPacket.Read(Reader);
         }
     }
 

@@ -3,7 +3,6 @@ using TorvoZa.LoginService.InternalNetwork.Protocol.Accounts.Client;
 using TorvoZa.LoginService.InternalNetwork.Protocol.Accounts.Server;
 using TorvoZa.LoginService.InternalNetwork.Protocol.World.Server;
 using TorvoZa.Protocol.Internal.World;
-using TorvoZa.Protocol.Internal.World.Account;
 using TorvoZa.Protocol.Realm;
 
 namespace TorvoZa.LoginService.InternalNetwork.Protocol.World.Server

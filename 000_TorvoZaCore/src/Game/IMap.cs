@@ -1,0 +1,7 @@
+namespace TorvoZa.Game
+{
+    /// <summary>A running map of a world.</summary>
+    public interface IMap
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace TorvoZa.Networking
+{
+    public enum ClientRegion : byte
+    {
+        NONE = 0,
+        International = 1,
+        Europe = 2,
+        NorthAmerica = 3,
+    }
+}
