@@ -11,8 +11,6 @@ namespace TorvoZa.WorldService.Game.Maps
     using System.Threading;
 
     using TorvoZa.Game.Character;
-    using TorvoZa.Network;
-    using TorvoZa.Params.Maps;
     using TorvoZa.Providers.Maps;
     using TorvoZa.WorldService.Config;
     using TorvoZa.WorldService.Game.Character;

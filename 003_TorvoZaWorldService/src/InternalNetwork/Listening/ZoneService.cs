@@ -14,6 +14,9 @@ namespace TorvoZa.WorldService.InternalNetwork.Listening
     {
         public static ZoneService Instance { get; set; }
 
+        public ZoneService(ClientRegion Region, int Port, uint MaxConnection, int AuthTimeout, int SyncTimeout)
+            : base(Region, Port, MaxConnection, AuthTimeout, SyncTimeout) { }
+
         protected override async Task DoWork(Socket client)
         {
             await Task.Factory.StartNew(() =>

@@ -20,7 +20,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Client
             }
 
             Map StartedMap;
-            if (MapManager.Instance.GetMap(CMSG.NC_PACKET.MapId, out StartedMap))
+            if (MapManager.Instance.GetMap(CMSG.NC_PACKET.InstanceId, out StartedMap))
             {
                 MapManager.Instance.StopMap(StartedMap.InstanceId, out StartedMap);
             }

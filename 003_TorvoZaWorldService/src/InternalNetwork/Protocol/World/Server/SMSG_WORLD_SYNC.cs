@@ -21,5 +21,10 @@ namespace TorvoZa.WorldService.InternalNetwork.Protocol.World.Server
         {
             Sync = new NC_WORLD_SYNC(TorvoZa.WorldService.GameNetwork.Listening.WorldServer.Instance == null ? 0 : TorvoZa.WorldService.GameNetwork.Listening.WorldServer.Instance.OnlineCount);
         }
+
+		public override void Write()
+		{
+			Sync.Write(Writer);
+		}
 	}
 }
