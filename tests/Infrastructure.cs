@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Data.Sqlite;
@@ -103,9 +104,10 @@ namespace TorvoZa.Tests
         private readonly TcpClient Client;
         private readonly NetworkStream Stream;
 
-        public Peer(int Port)
+        public Peer(int Port, string LocalIP = "127.0.0.1")
         {
-            Client = new TcpClient("127.0.0.1", Port);
+            Client = new TcpClient(new IPEndPoint(IPAddress.Parse(LocalIP), 0));
+            Client.Connect("127.0.0.1", Port);
             Stream = Client.GetStream();
             Stream.ReadTimeout = 10000;
         }
