@@ -112,6 +112,13 @@ namespace TorvoZa.Tests
             Stream.ReadTimeout = 10000;
         }
 
+        public Peer(TcpClient Accepted)
+        {
+            Client = Accepted;
+            Stream = Client.GetStream();
+            Stream.ReadTimeout = 10000;
+        }
+
         public void SendBody(byte[] Body)
         {
             Stream.Write(BitConverter.GetBytes(Body.Length));
