@@ -69,6 +69,22 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
+        public void L1_RegionWhosePortIsTakenIsSkipped()
+        {
+            Login.Dispose();
+            var Taken = new TcpListener(IPAddress.Loopback, GamePort);
+            Taken.Start();
+            try
+            {
+                using var Service = ServiceProcess.Login(WorkDir.Create());
+                Assert.True(Service.WaitFor("Title: TorvoZa LoginService Worlds [0/1]"), Service.Output);
+                Assert.Equal(0, Service.CountOf("LoginServer listening"));
+                using (new TcpClient("127.0.0.1", InternalPort)) { }
+            }
+            finally { Taken.Stop(); }
+        }
+
+        [Fact]
         public void L1_MissingConfigurationOrDatabaseEndsStartUp()
         {
             string NoDatabase = WorkDir.Create(false);

@@ -74,6 +74,19 @@ namespace TorvoZa.Tests
             Assert.Equal(0, Login.CountOf("Empty WorldServer"));
         }
 
+        [Fact]
+        public void W2_ReconnectsAndIsStartedAgainAfterTheLoginRestarts()
+        {
+            Login = ServiceProcess.Login(Dir);
+            World = ServiceProcess.World(Dir);
+            Assert.True(World.WaitFor("WorldServer Startup Success!"), World.Output);
+            Login.Dispose();
+            Login = ServiceProcess.Login(Dir);
+            Assert.True(World.WaitFor("CMSG_CONNECTION_AUTH_CHALLENGE -> CH01Handler", 2), World.Output);
+            Assert.True(Login.WaitFor("Title: TorvoZa LoginService Worlds [1/1]"), Login.Output);
+            Assert.True(Login.WaitFor("Update WorldServer Status Good", 2, 15000), Login.Output);
+        }
+
         [Theory]
         [InlineData(5, 2)]
         [InlineData(1, 1)]
