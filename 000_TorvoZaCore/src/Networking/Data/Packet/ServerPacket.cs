@@ -69,7 +69,7 @@ namespace TorvoZa.Networking.Data.Packet
     /// </summary>
     public abstract class RequestServerPacket : InternalServerPacket
     {
-        public static TimeSpan TimeOut { get; set; } = TimeSpan.FromSeconds(10);
+        public static readonly TimeSpan TimeOut = TimeSpan.FromSeconds(10);
 
         public Guid Id { get; set; } = Guid.NewGuid();
         public event EventHandler<RequestEventArgs> OnRequestComplete;
