@@ -37,7 +37,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Server
                 MapManager.Instance.StepStopMap(Answer.ZoneId, Answer.NC_PACKET.InstanceId);
             } else if (e.Answer is CMSG_MAP_STOP_FAILED Failed)
             {
-                GameLog.Write(GameLogLevel.Error, $"Failed To Stopping Map {Failed.NC_PACKET.MapId} On Zone {Failed.NC_PACKET.MapId}");
+                GameLog.Write(GameLogLevel.Error, $"Failed To Stopping Map {Failed.NC_PACKET.MapId} On Zone {Failed.NC_PACKET.ZoneId}");
                 if (MapManager.Instance.CancelMapStop(Failed.NC_PACKET.InstanceId, out StopMap Stop))
                 {
                 }
