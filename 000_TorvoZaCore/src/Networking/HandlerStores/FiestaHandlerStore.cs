@@ -21,13 +21,10 @@ namespace TorvoZa.Networking.HandlerStores
 
         public static void Handle(FiestaSession Session, byte[] Body)
         {
-            ClientPacket Packet = Table.Create(Body);
+            ClientPacket Packet = Table.Create(Body, Session.SessionID);
             if (Packet == null)
                 return;
-            if (Packet.Read())
-                Table.Handle(Session, Packet);
-            else
-                SocketLog.Write(SocketLogLevel.Warning, "Invalid {0} from session {1}", Packet.GetType().Name, Session.SessionID);
+            Table.Handle(Session, Packet);
             Packet.Dispose();
         }
 

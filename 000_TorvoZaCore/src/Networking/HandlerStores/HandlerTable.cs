@@ -57,14 +57,21 @@ namespace TorvoZa.Networking.HandlerStores
             return true;
         }
 
-        public ClientPacket Create(byte[] Body)
+        /// <summary>Builds the packet registered for the body's opcode and reads it; null (logged) when unknown or invalid.</summary>
+        public ClientPacket Create(byte[] Body, uint SessionID)
         {
             if (Body.Length < 3)
                 return null;
             uint Key = ClientPacket.Key(Body[0], BitConverter.ToUInt16(Body, 1));
-            if (Packets.TryGetValue(Key, out ConstructorInfo Constructor))
-                return (ClientPacket)Constructor.Invoke(new object[] { Body });
-            SocketLog.Write(SocketLogLevel.Debug, "Unknown packet Header {0} Type {1}", Body[0], BitConverter.ToUInt16(Body, 1));
+            if (!Packets.TryGetValue(Key, out ConstructorInfo Constructor))
+            {
+                SocketLog.Write(SocketLogLevel.Debug, "Unknown packet Header {0} Type {1}", Body[0], BitConverter.ToUInt16(Body, 1));
+                return null;
+            }
+            ClientPacket Packet = (ClientPacket)Constructor.Invoke(new object[] { Body });
+            if (Packet.Read())
+                return Packet;
+            SocketLog.Write(SocketLogLevel.Warning, "Invalid {0} from session {1}", Packet.GetType().Name, SessionID);
             return null;
         }
 

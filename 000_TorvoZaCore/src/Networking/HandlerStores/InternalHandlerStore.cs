@@ -20,7 +20,7 @@ namespace TorvoZa.Networking.HandlerStores
             return true;
         }
 
-        public static IInternalClientPacket CreatePacket(byte[] Body) => Table.Create(Body) as IInternalClientPacket;
+        public static IInternalClientPacket CreatePacket(byte[] Body, uint SessionID) => Table.Create(Body, SessionID) as IInternalClientPacket;
 
         public static void Handle(InternalSession Session, IInternalClientPacket Packet) => Table.Handle(Session, (ClientPacket)Packet);
 

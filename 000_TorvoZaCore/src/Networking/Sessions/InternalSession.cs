@@ -25,15 +25,9 @@ namespace TorvoZa.Networking.Sessions
 
         protected override void HandleBuffer(byte[] Body)
         {
-            IInternalClientPacket Packet = InternalHandlerStore.CreatePacket(Body);
-            if (Packet == null)
-                return;
-            if (!Packet.Read())
-            {
-                SocketLog.Write(SocketLogLevel.Warning, "Invalid {0} from session {1}", Packet.GetType().Name, SessionID);
-                return;
-            }
-            HandlePacket(Packet);
+            IInternalClientPacket Packet = InternalHandlerStore.CreatePacket(Body, SessionID);
+            if (Packet != null)
+                HandlePacket(Packet);
         }
 
         protected virtual void HandlePacket(IInternalClientPacket Packet)
