@@ -70,7 +70,7 @@ namespace TorvoZa.Tests
             Assert.True(World.WaitFor("WorldServer Startup Success!"), World.Output);
             Assert.True(Login.WaitFor("Title: TorvoZa LoginService Worlds [1/1]"), Login.Output);
             Assert.True(Login.WaitFor("CMSG_WORLD_SYNC -> CH02Handler.CMSG_WORLD_SYNC", 2, 15000), Login.Output);
-            Assert.True(Login.CountOf("Update WorldServer Status Good") >= 3, Login.Output);
+            Assert.True(Login.WaitFor("Update WorldServer Status Good", 3), Login.Output);
             Assert.Equal(0, Login.CountOf("Empty WorldServer"));
         }
 
