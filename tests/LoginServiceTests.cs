@@ -208,6 +208,8 @@ namespace TorvoZa.Tests
             Assert.True(Login.WaitFor("Update WorldServer Status Heavy_Loaded"), Login.Output);
             World.Send(2, 3, m => new NC_WORLD_SYNC(100).Write(m));
             Assert.True(Login.WaitFor("Update WorldServer Status Full"));
+            World.Send(2, 3, m => new NC_WORLD_SYNC(60).Write(m));
+            Assert.True(Login.WaitFor("Update WorldServer Status Heavy_Loaded", 2), Login.Output);
             World.Send(2, 3, m => new NC_WORLD_SYNC(10).Write(m));
             Assert.True(Login.WaitFor("Update WorldServer Status Good", 2));
         }
@@ -312,8 +314,12 @@ namespace TorvoZa.Tests
             Assert.False(VersionManager.AddVersion("0C5E6A7F2B1D4E3A9F8C7B6A5D4E3F21", Date.AddDays(2)));
             Assert.True(VersionManager.RemoveVersion(Date));
             Assert.False(VersionManager.RemoveVersion(Date.AddYears(1)));
-            Assert.True(VersionManager.RemoveVersion("ABCDEF0123"));
+            Assert.Equal(1, DB.Select(DatabaseType.Login, "SELECT * FROM Versions").Count);
+            Assert.False(VersionDataProvider.GetVersionByHash("ABCDEF0123", out Data));
+            Assert.True(VersionManager.AddVersion("ABCDEF0123", Date));
             Assert.False(VersionManager.RemoveVersion("abcdef0123"));
+            Assert.True(VersionManager.RemoveVersion("ABCDEF0123"));
+            Assert.True(VersionManager.AddVersion("FFFF", Date));
         }
     }
 }

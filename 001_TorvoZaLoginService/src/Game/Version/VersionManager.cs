@@ -1,6 +1,6 @@
 /*
- * Adds client version rows to the Versions table and checks for existing entries through
- * VersionDataProvider. The cached version data is reloaded after each change so that later lookups
+ * Adds and removes client version rows in the Versions table and checks for existing entries
+ * through VersionDataProvider. The cached version data is reloaded after each change so that later lookups
  * see it.
  */
 using TorvoZa.LoginService.Data.Version;
@@ -28,10 +28,11 @@ namespace TorvoZa.LoginService.Game.Version
         public static bool RemoveVersion(DateTime Date)
         {
             VersionData vData; 
-            // Reports true and reloads the version data only when an entry with this date exists;
-            // otherwise it changes nothing and returns false.
+            // Deletes the rows with this date, reloads the version data and reports true only when
+            // an entry with this date exists; otherwise it changes nothing and returns false.
             if (VersionDataProvider.GetVersionByDate(Date, out vData))
             {
+                DB.RunSQL(DatabaseType.Login, "DELETE FROM Versions WHERE ClientDate = @Date", new SqlParameter("@Date", Date));
                 VersionDataProvider.RefreshVersionData();
                 return true;
             }
@@ -45,6 +46,7 @@ namespace TorvoZa.LoginService.Game.Version
             // upper-casing it.
             if (VersionDataProvider.GetVersionByHash(hash, out vData))
             {
+                DB.RunSQL(DatabaseType.Login, "DELETE FROM Versions WHERE ClientHash = @Hash", new SqlParameter("@Hash", hash));
                 VersionDataProvider.RefreshVersionData();
                 return true;
             }

@@ -67,12 +67,12 @@ namespace TorvoZa.LoginService.InternalNetwork.Handlers.Client
             }
             /* Calc Server Load and Set Status */
             int CurrentPercentageLoad = (SyncPacket.NowPlayers * 100) / Session.World.Info.MaxPlayers;
-            if (Session.World.Status != WorldServerState.Empty ||
+            if (Session.World.Status != WorldServerState.Empty &&
                 Session.World.Status != WorldServerState.Work_In_Progress) //Maintance Mode has to be Set before
             {
                 if (CurrentPercentageLoad < 25)
                     Session.World.UpdateStatus(WorldServerState.Good);
-                else if (CurrentPercentageLoad < 50)
+                else if (CurrentPercentageLoad < 100)
                     Session.World.UpdateStatus(WorldServerState.Heavy_Loaded);
                 else if (CurrentPercentageLoad >= 100)
                     Session.World.UpdateStatus(WorldServerState.Full);

@@ -78,7 +78,11 @@ namespace TorvoZa.Game.World
 
         public bool RemoveSession(ref WorldSession Session)
         {
-            return SessionsBySeed.TryRemove(Session.SessionID, out Session);
+            lock (ThreadLocker)
+            {
+                System.Threading.Monitor.PulseAll(ThreadLocker);
+                return SessionsBySeed.TryRemove(Session.SessionID, out Session);
+            }
         }
 
         bool GetSession(out WorldSession Session)
