@@ -25,7 +25,7 @@ namespace TorvoZa.WorldService.Game.Maps
         /// can flip it atomically.
         /// </summary>
         private int IsDisposedInt = 0;
-        private CharacterCollection<WorldCharacter> Characters = null;
+        private CharacterCollection<WorldCharacter> Characters = new CharacterCollection<WorldCharacter>();
 
         public bool IsDisposed { get { return this.IsDisposedInt > 0; } }
         public FieldInfo FieldInfo { get; private set; }

@@ -84,6 +84,7 @@ namespace TorvoZa.WorldService.Game.Maps
             {
                 return false;
             }
+            ThreadPool.RemoveObject(StopMap);
 
             if (!RemoveMap(InstanceId, out MapToStop))
             {
@@ -134,19 +135,22 @@ namespace TorvoZa.WorldService.Game.Maps
 
             if (StoppedMapsByInstance.TryGetValue(InstanceId, out Map))
             {
-                if (Map.WaitingOfZoneIds.Count == 1)
+                lock (Map)
                 {
-                    if (ThreadPool.RemoveObject(Map))
+                    if (Map.WaitingOfZoneIds.Count == 1)
                     {
-                        Map StoppedMap;
-                        if (StopMapComplete(InstanceId, out StoppedMap))
+                        if (ThreadPool.RemoveObject(Map))
                         {
-                            GameLog.Write(GameLogLevel.INFO, $"Map MapId:{StoppedMap.FieldInfo.MapInfo.ID} Instance:{InstanceId} Has Been Full Stopped");
+                            Map StoppedMap;
+                            if (StopMapComplete(InstanceId, out StoppedMap))
+                            {
+                                GameLog.Write(GameLogLevel.INFO, $"Map MapId:{StoppedMap.FieldInfo.MapInfo.ID} Instance:{InstanceId} Has Been Full Stopped");
+                            }
                         }
+                        return;
                     }
-                    return;
+                    Map.Forward(ZoneId);
                 }
-                Map.Forward(ZoneId);
             }
         }
 
@@ -246,18 +250,21 @@ namespace TorvoZa.WorldService.Game.Maps
             StartMap Map;
             if (StartingMapsByInstance.TryGetValue(InstanceId, out Map))
             {
-                if(Map.WaitingOfZoneIds.Count == 1)
+                lock (Map)
                 {
-                    if(ThreadPool.RemoveObject(Map))
+                    if(Map.WaitingOfZoneIds.Count == 1)
                     {
-                        if(StartMapComplete(InstanceId))
+                        if(ThreadPool.RemoveObject(Map))
                         {
-                            GameLog.Write(GameLogLevel.INFO, $"Map MapId:{MapId} InstanceId: {InstanceId} Has been Full Startet");
+                            if(StartMapComplete(InstanceId))
+                            {
+                                GameLog.Write(GameLogLevel.INFO, $"Map MapId:{MapId} InstanceId: {InstanceId} Has been Full Startet");
+                            }
                         }
+                        return;
                     }
-                    return;
+                    Map.Forward(ZoneId);
                 }
-                Map.Forward(ZoneId);
             }
         }
 

@@ -50,6 +50,9 @@ namespace TorvoZa.WorldService.Game.Maps
 
         public void OnExpire(GameTime Now)
         {
+            // Dispose nulls Map, so this check keeps the code below from using it.
+            if (this.IsDisposed) return;
+
             StopMap StopMap;
             if (MapManager.Instance.CancelMapStop(this.Map.InstanceId, out StopMap))
             {

@@ -38,7 +38,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Listening
                 SocketLog.Write(SocketLogLevel.Error, $"InternalServer Port {WorldConfiguration.Instance.InternalServerInfo.ListeningPort} Already in use");
                 return false;
             }
-            if (WorldConfiguration.Instance.ServerInfo.MaxConnection == 0)
+            if (WorldConfiguration.Instance.InternalServerInfo.MaxConnection == 0)
             {
                 EngineLog.Write(EngineLogLevel.Error, "Invalid MaxConnection Count Need more Count as zero..");
                 return false;
