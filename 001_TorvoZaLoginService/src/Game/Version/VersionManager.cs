@@ -1,7 +1,7 @@
 /*
  * Adds and removes client version rows in the Versions table and checks for existing entries
- * through VersionDataProvider. The cached version data is reloaded after each change so that later lookups
- * see it.
+ * through VersionDataProvider. The cached version data is reloaded after each change so that later
+ * lookups see it.
  */
 using TorvoZa.LoginService.Data.Version;
 using System;
