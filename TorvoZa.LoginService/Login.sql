@@ -1,5 +1,5 @@
 -- Login database: the tables the login service reads, with sample rows.
--- Plain SQL that SQL Server and SQLite both accept: sqlite3 Login.db < 001_TorvoZaLoginService/Login.sql
+-- Plain SQL that SQL Server and SQLite both accept: sqlite3 Login.db < TorvoZa.LoginService/Login.sql
 CREATE TABLE RegionData (
     RegionId TINYINT NOT NULL PRIMARY KEY,
     BindPort INT NOT NULL,
