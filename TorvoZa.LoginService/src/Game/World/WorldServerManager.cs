@@ -42,13 +42,13 @@ namespace TorvoZa.LoginService.Game.World
 
         public static void WorldServerAction(Action<WorldServer> Action)
         {
-            foreach (WorldServer Session in WorldServerById.Values.Where(m => m.IsConnectet))
+            foreach (WorldServer Server in WorldServerById.Values.Where(m => m.IsConnectet))
             {
                 try
                 {
                     // An exception from one server's action is caught and ignored, so the
                     // remaining servers still get the action.
-                    Action(Session);
+                    Action(Server);
                 }
                 catch (Exception) { }
             }
@@ -60,9 +60,9 @@ namespace TorvoZa.LoginService.Game.World
             return WorldServerById == null ? 0 : WorldServerById.Values.Where(m=>m.IsConnectet).Count();
         }
 
-        public static bool GetWorldById(byte WorldId, out WorldServer Session)
+        public static bool GetWorldById(byte WorldId, out WorldServer Server)
         {
-            return WorldServerById.TryGetValue(WorldId, out Session);
+            return WorldServerById.TryGetValue(WorldId, out Server);
         }
     }
     

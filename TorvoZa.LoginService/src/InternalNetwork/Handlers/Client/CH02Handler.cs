@@ -22,7 +22,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Handlers.Client
         /// <param name="Session"></param>
         /// <param name="StartPacket"></param>
         [InternalHandler(typeof(CMSG_WORLD_START))]
-        public static void CMSG_WORLD_SYNC(WorldSession Session, CMSG_WORLD_START StartPacket)
+        public static void CMSG_WORLD_START(WorldSession Session, CMSG_WORLD_START StartPacket)
         {
             if (Session.IsAuthtenticate)
             {

@@ -48,11 +48,11 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Server
 
         public static void SMSG_MAP_START_REQUEST_OnRequestFailed(object sender, RequestEventArgs Args) 
         {
-            if (Args.Sender is SMSG_MAP_START_REQUEST StartQuest)
+            if (Args.Sender is SMSG_MAP_START_REQUEST StartRequest)
             {
-                if (MapManager.Instance.StopMap(StartQuest.NC_PACKET.InstanceId, out Map pMap, true)) 
+                if (MapManager.Instance.StopMap(StartRequest.NC_PACKET.InstanceId, out Map pMap, true)) 
                 {
-                    GameLog.Write(GameLogLevel.Warning, $"Stopped Map MapId:{StartQuest.NC_PACKET.MapId} Instance: {StartQuest.NC_PACKET.InstanceId}  By Request Timeout");
+                    GameLog.Write(GameLogLevel.Warning, $"Stopped Map MapId:{StartRequest.NC_PACKET.MapId} Instance: {StartRequest.NC_PACKET.InstanceId}  By Request Timeout");
                 }
             }
         }

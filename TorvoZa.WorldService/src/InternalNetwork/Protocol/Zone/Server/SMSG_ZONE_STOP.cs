@@ -14,10 +14,10 @@ namespace TorvoZa.WorldService.InternalNetwork.Protocol.Zone.Server
 		/// <summary>
 		/// Creates a New SMSG_ZONE_STOP
 		/// </summary>
-		/// <param name="StopId">Id of Stopping Reason</param>
-		public SMSG_ZONE_STOP(byte StopId) : base(Opcode.ZONE, ZONE_PROTOCOL.SMSG_ZONE_STOP)
+		/// <param name="ZoneId">Id of the stopped Zone</param>
+		public SMSG_ZONE_STOP(byte ZoneId) : base(Opcode.ZONE, ZONE_PROTOCOL.SMSG_ZONE_STOP)
 		{
-			StopPacket = new NC_ZONE_STOP(StopId);
+			StopPacket = new NC_ZONE_STOP(ZoneId);
 		}
 
 		/// <summary>
