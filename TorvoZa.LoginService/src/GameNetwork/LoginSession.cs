@@ -29,7 +29,7 @@ namespace TorvoZa.LoginService.GameNetwork
         {  }
         #endregion
 
-        public override void SendNewXorPosition() => SH02Handler.SMSG_MISC_SEED_ACK(this, (Crypto as FiestaCryptoProvider).XOR_POSITION);
+        public override void SendNewXorPosition() => SH02Handler.SMSG_MISC_SEED_ACK(this, Crypto.XOR_POSITION);
 
         bool iExpireAble.IsDisposed => IsDisposed;
     }

@@ -13,10 +13,9 @@ namespace TorvoZa.LoginService.Game.Version
     {
         public static bool AddVersion(string Hash,DateTime Date)
         {
-            VersionData vData; VersionData vData2;
             // Returns false without writing when the upper-cased hash or the date is already
             // known.
-            if (VersionDataProvider.GetVersionByHash(Hash.ToUpper(),out vData) || VersionDataProvider.GetVersionByDate(Date, out vData2))
+            if (VersionDataProvider.GetVersionByHash(Hash.ToUpper(),out _) || VersionDataProvider.GetVersionByDate(Date, out _))
                 return false;
             const string query = "INSERT INTO Versions (ClientDate, ClientHash) VALUES (@Date,@Hash)";
             DB.RunSQL(DatabaseType.Login, query, new SqlParameter("@Date", Date), new SqlParameter("@Hash", Hash ?? "000000000000000000000000000000000"));
@@ -27,10 +26,9 @@ namespace TorvoZa.LoginService.Game.Version
 
         public static bool RemoveVersion(DateTime Date)
         {
-            VersionData vData; 
             // Deletes the rows with this date, reloads the version data and reports true only when
             // an entry with this date exists; otherwise it changes nothing and returns false.
-            if (VersionDataProvider.GetVersionByDate(Date, out vData))
+            if (VersionDataProvider.GetVersionByDate(Date, out _))
             {
                 DB.RunSQL(DatabaseType.Login, "DELETE FROM Versions WHERE ClientDate = @Date", new SqlParameter("@Date", Date));
                 VersionDataProvider.RefreshVersionData();
@@ -41,10 +39,9 @@ namespace TorvoZa.LoginService.Game.Version
 
         public static bool RemoveVersion(string hash)
         {
-            VersionData vData;
             // Same as the date overload, but the match is on the hash exactly as passed, without
             // upper-casing it.
-            if (VersionDataProvider.GetVersionByHash(hash, out vData))
+            if (VersionDataProvider.GetVersionByHash(hash, out _))
             {
                 DB.RunSQL(DatabaseType.Login, "DELETE FROM Versions WHERE ClientHash = @Hash", new SqlParameter("@Hash", hash));
                 VersionDataProvider.RefreshVersionData();

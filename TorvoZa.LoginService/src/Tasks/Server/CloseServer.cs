@@ -42,8 +42,7 @@ namespace TorvoZa.LoginService.Tasks.Server
 
         public void UpdateExpire(TimeSpan NewSpan)
         {
-            ExpireTime = DateTime.Now;
-            ExpireTime = ExpireTime.Add(NewSpan);
+            ExpireTime = DateTime.Now.Add(NewSpan);
         }
 
         public void OnExpire(GameTime Now)

@@ -35,7 +35,7 @@ namespace TorvoZa.WorldService.Game.Maps
             FullMapList = new SecureCollection<Map>();
             StartingMapsByInstance = new ConcurrentDictionary<UInt16, StartMap>();
             StoppedMapsByInstance = new ConcurrentDictionary<UInt16, StopMap>();
-            AvailablInstanceIds.Fill((UInt16)0, UInt16.MaxValue, true);
+            AvailablInstanceIds.Fill(0, UInt16.MaxValue, true);
 
             ZoneManager.OnZoneStop += this.ZoneManager_OnZoneStop;
 
@@ -46,9 +46,8 @@ namespace TorvoZa.WorldService.Game.Maps
             foreach (var MapOnZoneStop in this.FindMaps(m => m.ZoneServer == e.Server))
             {
                 MapOnZoneStop.Save();
-                Map StoppedMap;
-                this.StopMap(MapOnZoneStop.InstanceId, out StoppedMap, false);
-                StopMapComplete(MapOnZoneStop.InstanceId, out StoppedMap);
+                this.StopMap(MapOnZoneStop.InstanceId, out _, false);
+                StopMapComplete(MapOnZoneStop.InstanceId, out _);
             }
         }
 
@@ -113,8 +112,7 @@ namespace TorvoZa.WorldService.Game.Maps
 
         public bool CancelMapStop(UInt16 InstanceId, out StopMap MapStop)
         {
-            Map MapToCancel;
-            if (GetMap(InstanceId, out MapToCancel))
+            if (GetMap(InstanceId, out _))
             {
                 if (StoppedMapsByInstance.TryRemove(InstanceId, out MapStop))
                 {

@@ -69,11 +69,9 @@ namespace TorvoZa.WorldService.Game.Maps
             // Dispose nulls Map, so this check keeps the code below from using it.
             if (this.IsDisposed) return;
 
-            StartMap Map;
-
             // Logs only when MapManager actually cancelled a pending start, so a start that was
             // already finished or cancelled is not logged.
-            if (MapManager.Instance.CancelMapStart(this.Map.InstanceId, out Map))
+            if (MapManager.Instance.CancelMapStart(this.Map.InstanceId, out _))
             {
                 GameLog.Write(GameLogLevel.Debug, $"Map Start Time Out for Map {this.Map.FieldInfo.MapInfo.ID} with" +
                                                                     $" Instance {this.Map.InstanceId}");

@@ -53,8 +53,7 @@ namespace TorvoZa.WorldService.Game.Maps
             // Dispose nulls Map, so this check keeps the code below from using it.
             if (this.IsDisposed) return;
 
-            StopMap StopMap;
-            if (MapManager.Instance.CancelMapStop(this.Map.InstanceId, out StopMap))
+            if (MapManager.Instance.CancelMapStop(this.Map.InstanceId, out _))
             {
                 GameLog.Write(GameLogLevel.Error, $"Map Stop Time Out for Map {Map.FieldInfo.MapInfo.ID} with" +
                     $" Instance {Map.InstanceId}");

@@ -33,7 +33,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Listening
 
         public static bool Listening(ClientRegion Region)
         {
-            if (PortInUse((int)WorldConfiguration.Instance.InternalServerInfo.ListeningPort))
+            if (PortInUse(WorldConfiguration.Instance.InternalServerInfo.ListeningPort))
             {
                 SocketLog.Write(SocketLogLevel.Error, $"InternalServer Port {WorldConfiguration.Instance.InternalServerInfo.ListeningPort} Already in use");
                 return false;

@@ -6,8 +6,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Handlers.Server
     {
         public static void SEND_CONNECTION_AUTH_CHALLENGE(WorldSession Session)
         {
-            SMSG_CONNECTION_AUTH_CHALLENGE Challenge = new SMSG_CONNECTION_AUTH_CHALLENGE(Session.SessionID);
-            Session.SendPacket(Challenge);
+            Session.SendPacket(new SMSG_CONNECTION_AUTH_CHALLENGE(Session.SessionID));
         }
     }
 }

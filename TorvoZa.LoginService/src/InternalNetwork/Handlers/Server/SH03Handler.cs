@@ -15,8 +15,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Handlers.Server
         }
         public static void SMSG_ACCOUNT_NOT_FOUND(Guid Id, WorldServer Server)
         {
-            SMSG_ACCOUNT_NOT_FOUND AccountNotFound = new SMSG_ACCOUNT_NOT_FOUND(Id);
-            Server.Send(AccountNotFound);
+            Server.Send(new SMSG_ACCOUNT_NOT_FOUND(Id));
         }
     }
 }

@@ -96,8 +96,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Client
 
              }
 
-             System.Collections.Generic.List<Map> Startet;
-             if (MapManager.Instance.StartMapList(InfoList, out Startet))
+             if (MapManager.Instance.StartMapList(InfoList, out _))
              {
                  GameLog.Write(GameLogLevel.INFO, "Requesting Maplist..");
              }

@@ -38,7 +38,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Server
             } else if (e.Answer is CMSG_MAP_STOP_FAILED Failed)
             {
                 GameLog.Write(GameLogLevel.Error, $"Failed To Stopping Map {Failed.NC_PACKET.MapId} On Zone {Failed.NC_PACKET.ZoneId}");
-                if (MapManager.Instance.CancelMapStop(Failed.NC_PACKET.InstanceId, out StopMap Stop))
+                if (MapManager.Instance.CancelMapStop(Failed.NC_PACKET.InstanceId, out _))
                 {
                 }
             }
@@ -50,7 +50,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Server
         {
             if (Args.Sender is SMSG_MAP_START_REQUEST StartRequest)
             {
-                if (MapManager.Instance.StopMap(StartRequest.NC_PACKET.InstanceId, out Map pMap, true)) 
+                if (MapManager.Instance.StopMap(StartRequest.NC_PACKET.InstanceId, out _, true)) 
                 {
                     GameLog.Write(GameLogLevel.Warning, $"Stopped Map MapId:{StartRequest.NC_PACKET.MapId} Instance: {StartRequest.NC_PACKET.InstanceId}  By Request Timeout");
                 }
@@ -64,7 +64,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Handlers.Server
                 MapManager.Instance.StepStartMap(StartResponse.NC_PACKET.ZoneId, StartResponse.NC_PACKET.MapId, StartResponse.NC_PACKET.InstanceId);
             } else if (Args.Answer is CMSG_MAP_START_FAILED Failed) 
             {
-                if (MapManager.Instance.CancelMapStart(Failed.NC_PACKET.InstanceId, out StartMap Start))
+                if (MapManager.Instance.CancelMapStart(Failed.NC_PACKET.InstanceId, out _))
                 {
                     GameLog.Write(GameLogLevel.Warning, $"Stopped Map MapId:{Failed.NC_PACKET.MapId} Instance: {Failed.NC_PACKET.InstanceId}  By ZoneError");
                 }

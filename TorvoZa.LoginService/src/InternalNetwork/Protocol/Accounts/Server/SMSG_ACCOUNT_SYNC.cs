@@ -6,7 +6,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Protocol.Accounts.Server
 {
     public sealed class SMSG_ACCOUNT_SYNC : InternalServerPacket
     {
-        public SMSG_ACCOUNT_SYNC() : base((byte)112, (ushort)112)
+        public SMSG_ACCOUNT_SYNC() : base(112, 112)
         {
         }
     }

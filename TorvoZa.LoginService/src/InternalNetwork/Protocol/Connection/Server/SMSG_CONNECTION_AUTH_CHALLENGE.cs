@@ -6,7 +6,7 @@ namespace TorvoZa.LoginService.InternalNetwork.Protocol.Connection.Server
     public sealed class SMSG_CONNECTION_AUTH_CHALLENGE : InternalServerPacket
     {
       NC_CONNECTION_AUTH_CHALLENGE Challenge;
-      public SMSG_CONNECTION_AUTH_CHALLENGE(uint SeedId) : base((byte)0X01, (ushort)ConnectionClientOps.CMSG_CONNECTION_CHLLANGE)
+      public SMSG_CONNECTION_AUTH_CHALLENGE(uint SeedId) : base((byte)HandleType.CONNECTION, (ushort)ConnectionClientOps.CMSG_CONNECTION_CHLLANGE)
         {
             Challenge = new NC_CONNECTION_AUTH_CHALLENGE(SeedId);
         }

@@ -1,5 +1,6 @@
 using TorvoZa.Protocol.Internal.World;
 using TorvoZa.WorldService.Config;
+using TorvoZa.WorldService.GameNetwork.Listening;
 
 namespace TorvoZa.WorldService.InternalNetwork.Protocol.World.Server
 {
@@ -19,7 +20,7 @@ namespace TorvoZa.WorldService.InternalNetwork.Protocol.World.Server
 		/// </summary>
 		public SMSG_WORLD_SYNC() : base(Opcode.WORLD, WORLD_PROTOCOL.SMSG_WORLD_SYNC)
         {
-            Sync = new NC_WORLD_SYNC(TorvoZa.WorldService.GameNetwork.Listening.WorldServer.Instance == null ? 0 : TorvoZa.WorldService.GameNetwork.Listening.WorldServer.Instance.OnlineCount);
+            Sync = new NC_WORLD_SYNC(WorldServer.Instance == null ? 0 : WorldServer.Instance.OnlineCount);
         }
 
 		public override void Write()

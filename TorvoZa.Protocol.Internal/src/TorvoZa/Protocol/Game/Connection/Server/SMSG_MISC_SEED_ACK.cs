@@ -6,7 +6,7 @@ namespace TorvoZa.Protocol.Game.Connection.Server
     {
         ushort Seed;
         public SMSG_MISC_SEED_ACK(ushort Seed)
-            : base((byte)2, (ushort)7)
+            : base(2, 7)
         {
             this.Seed = Seed;
         }
