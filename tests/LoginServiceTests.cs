@@ -60,7 +60,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L1_StartLoadsTablesAndListens()
+        public void StartLoadsTablesAndListens()
         {
             Assert.True(Login.WaitFor(">> Loaded 1 RegionData"));
             Assert.True(Login.WaitFor(">> Loaded 1 WorldData"));
@@ -69,7 +69,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L1_RegionWhosePortIsTakenIsSkipped()
+        public void RegionWhosePortIsTakenIsSkipped()
         {
             Login.Dispose();
             var Taken = new TcpListener(IPAddress.Loopback, GamePort);
@@ -85,7 +85,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L1_MissingConfigurationOrDatabaseEndsStartUp()
+        public void MissingConfigurationOrDatabaseEndsStartUp()
         {
             string NoDatabase = WorkDir.Create(false);
             using (var Service = ServiceProcess.Login(NoDatabase))
@@ -96,7 +96,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L2_PrintCommandsCheckTheirArgument()
+        public void PrintCommandsCheckTheirArgument()
         {
             Login.Send("SMSG Internal");
             Assert.True(Login.WaitFor("SMSG TorvoZa.LoginService.InternalNetwork.Protocol.World.Server.SMSG_WORLD_READY"));
@@ -112,14 +112,14 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L3_ThreadpoolPrintsItsCounts()
+        public void ThreadpoolPrintsItsCounts()
         {
             Login.Send("threadpool");
             Assert.True(Login.WaitFor("ThreadPool:: Objects : 1  Threads : 2"), Login.Output);
         }
 
         [Fact]
-        public void L4_CloseCountsDownAndEndsTheProcess()
+        public void CloseCountsDownAndEndsTheProcess()
         {
             Login.Send("test");
             Assert.True(Login.WaitFor("test : True"));
@@ -129,7 +129,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L4_CancelStopsAPendingCloseAndCloseWorksAgain()
+        public void CancelStopsAPendingCloseAndCloseWorksAgain()
         {
             Login.Send("Cancel");
             Assert.True(Login.WaitFor("Need Frist Initialzed Close befor can Cancel"));
@@ -145,7 +145,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L5_GameClientGetsSeedAndItsEncryptedPacketsReachTheirHandler()
+        public void GameClientGetsSeedAndItsEncryptedPacketsReachTheirHandler()
         {
             using var Client = new Peer(GamePort);
             Assert.True(Client.Receive(2, 7).Read(out ushort Seed));
@@ -160,7 +160,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L6_WorldAuthentication()
+        public void WorldAuthentication()
         {
             using (var Wrong = new Peer(InternalPort))
             {
@@ -177,14 +177,14 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L7_WorldStartMakesItReady()
+        public void WorldStartMakesItReady()
         {
             using (ReadyWorld())
                 Assert.True(Login.WaitFor("Title: TorvoZa LoginService Worlds [1/1]"), Login.Output);
         }
 
         [Fact]
-        public void L7_WorldStartFromAnotherRegionOrAddressClosesTheLink()
+        public void WorldStartFromAnotherRegionOrAddressClosesTheLink()
         {
             using (Peer World = AuthenticatedWorld())
             {
@@ -201,7 +201,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L8_HeartbeatSetsStatusByLoad()
+        public void HeartbeatSetsStatusByLoad()
         {
             using Peer World = ReadyWorld();
             World.Send(2, 3, m => new NC_WORLD_SYNC(30).Write(m));
@@ -215,7 +215,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L8_HeartbeatBeforeStartOrUnauthenticatedClosesTheLink()
+        public void HeartbeatBeforeStartOrUnauthenticatedClosesTheLink()
         {
             using (Peer World = AuthenticatedWorld())
             {
@@ -247,7 +247,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L9_AccountLookupsAnswerWithTheRequestId()
+        public void AccountLookupsAnswerWithTheRequestId()
         {
             using Peer World = AuthenticatedWorld();
             NC_ACCOUNT Account = RequestAccount(World, 1, m => new NC_ACCOUNT_REQUEST_NAME("admin").Write(m), out bool Found);
@@ -264,7 +264,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L9_L10_AccountPacketsFromAnUnauthenticatedLinkCloseIt()
+        public void AccountPacketsFromAnUnauthenticatedLinkCloseIt()
         {
             using (var Stranger = new Peer(InternalPort))
             {
@@ -279,7 +279,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L10_AccountSyncIsAnswered()
+        public void AccountSyncIsAnswered()
         {
             using Peer World = AuthenticatedWorld();
             World.Send(3, 4, m => { m.Write(Guid.NewGuid()); new NC_ACCOUNT_SYNC { WorldId = 1, SyncCount = 2 }.Write(m); });
@@ -287,7 +287,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void L11_LastLinkClosingEmptiesAReadyWorld()
+        public void LastLinkClosingEmptiesAReadyWorld()
         {
             using (ReadyWorld())
                 Assert.True(Login.WaitFor("Worlds [1/1]"));
@@ -299,7 +299,7 @@ namespace TorvoZa.Tests
     public class VersionTests
     {
         [Fact]
-        public void L12_VersionsAreAddedOnceAndLookedUpAfterReload()
+        public void VersionsAreAddedOnceAndLookedUpAfterReload()
         {
             string Dir = WorkDir.Create();
             Assert.True(DB.AddManager(DatabaseType.Login, new DatabaseSection { Provider = "Microsoft.Data.Sqlite", ConnectionString = "Data Source=" + Path.Combine(Dir, "Login.db") }));

@@ -22,7 +22,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void P1_EveryStructureReadsBackWhatItWrote_AndRefusesShortBuffersAndBadAddresses()
+        public void EveryStructureReadsBackWhatItWrote_AndRefusesShortBuffersAndBadAddresses()
         {
             var Structures = new List<(NC_STRUCTURE Written, Func<NC_STRUCTURE> Empty)>
             {

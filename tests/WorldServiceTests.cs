@@ -40,7 +40,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W1_StartConnectsAndAuthenticatesWithTheWorldIdArgument()
+        public void StartConnectsAndAuthenticatesWithTheWorldIdArgument()
         {
             var Listener = new TcpListener(IPAddress.Loopback, LoginServiceTests.InternalPort);
             Listener.Start();
@@ -55,14 +55,14 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W1_BadWorldArgumentEndsTheProgram()
+        public void BadWorldArgumentEndsTheProgram()
         {
             World = ServiceProcess.World(Dir, "world");
             Assert.True(World.WaitForExit() && World.WaitFor("Failed to Parse World Argument"), World.Output);
         }
 
         [Fact]
-        public void W2_LinksWithTheLoginAndSyncsWhileReady()
+        public void LinksWithTheLoginAndSyncsWhileReady()
         {
             Login = ServiceProcess.Login(Dir);
             Assert.True(Login.WaitFor("Worlds [0/1]"));
@@ -75,7 +75,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W2_ReconnectsAndIsStartedAgainAfterTheLoginRestarts()
+        public void ReconnectsAndIsStartedAgainAfterTheLoginRestarts()
         {
             Login = ServiceProcess.Login(Dir);
             World = ServiceProcess.World(Dir);
@@ -90,7 +90,7 @@ namespace TorvoZa.Tests
         [Theory]
         [InlineData(5, 2)]
         [InlineData(1, 1)]
-        public void W2_WorldReadyForAnotherWorldOrRegionClosesTheWorld(byte Id, byte Region)
+        public void WorldReadyForAnotherWorldOrRegionClosesTheWorld(byte Id, byte Region)
         {
             var Listener = new TcpListener(IPAddress.Loopback, LoginServiceTests.InternalPort);
             Listener.Start();
@@ -105,7 +105,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W11_GameClientsAreCountedInTheWorldSync()
+        public void GameClientsAreCountedInTheWorldSync()
         {
             var Listener = new TcpListener(IPAddress.Loopback, LoginServiceTests.InternalPort);
             Listener.Start();

@@ -80,7 +80,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W3_ZoneAuthentication()
+        public void ZoneAuthentication()
         {
             using (Peer Wrong = Authenticate(0, "wrong"))
                 Assert.True(Wrong.IsClosed());
@@ -94,7 +94,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W4_ZoneStartReadyAndSync()
+        public void ZoneStartReadyAndSync()
         {
             using Peer Zone0 = ReadyZone(0);
             Zone0.Send(6, 3, m => new NC_ZONE_SYNC(100, 3).Write(m));
@@ -107,7 +107,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W4_ZoneStartFromAnotherRegionClosesTheZone()
+        public void ZoneStartFromAnotherRegionClosesTheZone()
         {
             using Peer Zone = Authenticate(0);
             Zone.Receive(1, 2);
@@ -116,7 +116,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W5_MapStartsOnceEveryZoneAnswered()
+        public void MapStartsOnceEveryZoneAnswered()
         {
             using Peer Zone0 = ReadyZone(0), Zone1 = ReadyZone(1);
             Zone0.Send(53, 1, m => m.Write((ushort)1));
@@ -131,7 +131,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W5_UnknownMapFailedAnswerAndSecondStartOfANormalMap()
+        public void UnknownMapFailedAnswerAndSecondStartOfANormalMap()
         {
             using Peer Zone = ReadyZone(0);
             Zone.Send(53, 1, m => m.Write((ushort)99));
@@ -152,7 +152,7 @@ namespace TorvoZa.Tests
             public void Dispose() => Test.Dispose();
 
             [Fact]
-            public void W5_UnansweredStartTimesOutAndIsCancelled()
+            public void UnansweredStartTimesOutAndIsCancelled()
             {
                 using Peer Zone = ReadyZone(0);
                 Zone.Send(53, 1, m => m.Write((ushort)3));
@@ -166,7 +166,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W6_MapListStartsTogether()
+        public void MapListStartsTogether()
         {
             using Peer Zone = ReadyZone(0);
             Zone.Send(53, 2, m => new NC_MAP_LIST(new() { new NC_MAP(2, 0), new NC_MAP(20, 0) }).Write(m));
@@ -180,7 +180,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W7_MapStopsOnceEveryZoneAnswered()
+        public void MapStopsOnceEveryZoneAnswered()
         {
             using Peer Zone = ReadyZone(0);
             ushort Instance = StartMap(Zone, 1);
@@ -195,7 +195,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W8_MapListAnswersWithTheStartedMaps()
+        public void MapListAnswersWithTheStartedMaps()
         {
             using Peer Zone = ReadyZone(0);
             ushort Instance = StartMap(Zone, 1);
@@ -209,7 +209,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W9_StartFailedStopsTheStartedInstance()
+        public void StartFailedStopsTheStartedInstance()
         {
             using Peer Zone = ReadyZone(0);
             ushort First = StartMap(Zone, 1);
@@ -224,7 +224,7 @@ namespace TorvoZa.Tests
         }
 
         [Fact]
-        public void W10_ZoneDisconnectStopsItsMapsAndTellsTheOthers()
+        public void ZoneDisconnectStopsItsMapsAndTellsTheOthers()
         {
             Peer Zone0 = ReadyZone(0);
             StartMap(Zone0, 1);
